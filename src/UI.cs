@@ -1,6 +1,16 @@
 using System;
 using UnityEngine;
 
+public enum MUIxAnchor
+{
+	Left, Right
+}
+
+public enum MUIyAnchor
+{
+	Top, Bottom
+}
+
 public static class GUIRelative
 {
 	/// <summary>
