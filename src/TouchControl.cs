@@ -43,9 +43,13 @@ public class TouchControl : MonoBehaviour
 	{
 		if (target == "on")
 		{
+			player1.renderer.material = brakelightOn1;
+			player1_2.renderer.material = brakelightOn2;
 		}
 		if (target == "off")
 		{
+			player1.renderer.material = brakelightOff1;
+			player1_2.renderer.material = brakelightOff2;
 		}
 	}
 	public virtual System.Collections.IEnumerator Start()

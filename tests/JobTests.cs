@@ -288,6 +288,22 @@ public class JobTests
 	}
 
 	[Fact]
+	public void BrakeLightsFollowTheBrake()
+	{
+		TouchControl control = Controls();
+		Assert.Same(control.brakelightOff1, light1.material);
+		Assert.Same(control.brakelightOff2, light2.material);
+		Touches(Finger(1, TouchPhase.Began, 750f, 50f));
+		control.Update();
+		Assert.Same(control.brakelightOn1, light1.material);
+		Assert.Same(control.brakelightOn2, light2.material);
+		Touches(Finger(1, TouchPhase.Ended, 750f, 50f));
+		control.Update();
+		Assert.Same(control.brakelightOff1, light1.material);
+		Assert.Same(control.brakelightOff2, light2.material);
+	}
+
+	[Fact]
 	public void HudScalesToTheScreenAndSitsAtItsPercentages()
 	{
 		Screen.width = 960;
