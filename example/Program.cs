@@ -21,22 +21,21 @@ public static class Program
 		GameObject player1 = Child("player1", body);
 		player1.AddComponent<Renderer>();
 		Child("player1_2", body).AddComponent<Renderer>();
-		Camera_rotation orbit = Add<Camera_rotation>("OrbitCamera");
+		Camera_rotation orbit = Add<Camera_rotation>(new GameObject("OrbitCamera"));
 		orbit.target = car.transform;
-		CarCamAround around = Add<CarCamAround>("CircleCamera");
+		CarCamAround around = Add<CarCamAround>(new GameObject("CircleCamera"));
 		around.target = car.transform;
 		around.transform.position = new Vector3(0f, 3f, -5f);
-		Rotate prop = Add<Rotate>("Prop");
+		Rotate prop = Add<Rotate>(new GameObject("Prop"));
 		prop.speed = new Vector3(0f, 90f, 0f);
-		SetScrollSpeed backdrop = Add<SetScrollSpeed>("Backdrop");
+		SetScrollSpeed backdrop = Add<SetScrollSpeed>(new GameObject("Backdrop"));
 		backdrop.gameObject.AddComponent<Renderer>().material = new Material { name = "backdrop" };
 		backdrop.speed = 0.5f;
-		TextireAnimate flipbook = backdrop.gameObject.AddComponent<TextireAnimate>();
-		scripts.Add(flipbook);
+		TextireAnimate flipbook = Add<TextireAnimate>(backdrop.gameObject);
 		flipbook.textures = new Texture[] { Blank("frame0"), Blank("frame1"), Blank("frame2") };
-		SteeringControl wheel = Add<SteeringControl>("Wheel");
+		SteeringControl wheel = Add<SteeringControl>(new GameObject("Wheel"));
 		wheel.wheel = Blank("wheel");
-		TouchControl control = Add<TouchControl>("Controls");
+		TouchControl control = Add<TouchControl>(new GameObject("Controls"));
 		control.Acc1 = Blank("Acc1");
 		control.brake1 = Blank("brake1");
 		control.forward = Blank("forward");
@@ -121,9 +120,10 @@ public static class Program
 		}
 	}
 
-	private static T Add<T>(string name) where T : MonoBehaviour, new()
+	// Every script goes through here, so that Call reaches it.
+	private static T Add<T>(GameObject owner) where T : MonoBehaviour, new()
 	{
-		T script = new GameObject(name).AddComponent<T>();
+		T script = owner.AddComponent<T>();
 		scripts.Add(script);
 		return script;
 	}
@@ -143,8 +143,7 @@ public static class Program
 		GUITexture guiTexture = button.AddComponent<GUITexture>();
 		guiTexture.texture = texture;
 		guiTexture.pixelInset = new Rect(0f, 0f, 256f, 256f);
-		UI ui = button.AddComponent<UI>();
-		scripts.Add(ui);
+		UI ui = Add<UI>(button);
 		ui.anchorx = MUIxAnchor.Right;
 		ui.xpercentage = xpercentage;
 		ui.ypercentage = ypercentage;
