@@ -110,7 +110,7 @@ public class SteeringControl : MonoBehaviour
 				// The clamp allows one full turn each way.
 				finalangle = Mathf.Clamp(finalangle, -360f, 360f);
 			}
-			if (touch.phase != TouchPhase.Ended || touch.phase != TouchPhase.Canceled)
+			if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 			{
 				if (touch.fingerId == fingerid && !touchrect.Contains(touchPos))
 				{
@@ -126,7 +126,7 @@ public class SteeringControl : MonoBehaviour
 			}
 			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
-				if (touch.fingerId == fingerid && touchrect.Contains(touchPos) || touchrect.Contains(touchPos))
+				if (touch.fingerId == fingerid)
 				{
 					fingerid = -1;
 					returning = true;
