@@ -31,16 +31,15 @@ public class Camera_rotation : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		Vector3 a;
 		// Orbiting is skipped while controle_active is set by the wheel or pedals, so a drag on
 		// the controls does not also swing the camera.
 		if (!TouchControl.controle_active)
 		{
-			a = transform.TransformDirection(Vector3.up);
-			Vector3 b = target.transform.TransformDirection(Vector3.up);
+			Vector3 up = transform.TransformDirection(Vector3.up);
+			Vector3 targetUp = target.transform.TransformDirection(Vector3.up);
 			// When the camera is upside down relative to the target, horizontal drag is inverted
 			// so the view still follows the finger.
-			if (!(Vector3.Dot(a, b) >= 0f))
+			if (!(Vector3.Dot(up, targetUp) >= 0f))
 			{
 				xsign = -1;
 			}
@@ -48,27 +47,24 @@ public class Camera_rotation : MonoBehaviour
 			{
 				xsign = 1;
 			}
-			int num = 0;
-			Touch[] array = Input.touches;
-			int num2 = array.Length;
-			while (num < num2)
+			int i = 0;
+			Touch[] touches = Input.touches;
+			while (i < touches.Length)
 			{
-				Touch t;
-				t = array[num];
-				if (t.phase == TouchPhase.Moved)
+				Touch touch = touches[i];
+				if (touch.phase == TouchPhase.Moved)
 				{
-					x = x + (float)xsign * t.deltaPosition.x * xSpeed * 0.02f;
-					y = y - t.deltaPosition.y * ySpeed * 0.02f;
+					x = x + xsign * touch.deltaPosition.x * xSpeed * 0.02f;
+					y = y - touch.deltaPosition.y * ySpeed * 0.02f;
 					y = ClampAngle(y, yMinLimit, yMaxLimit);
-					Quaternion quaternion = default(Quaternion);
-					quaternion = Quaternion.Euler(y, x, 0f);
+					Quaternion rotation = Quaternion.Euler(y, x, 0f);
 					// The camera sits distance units behind and 0.5 up along the rotated axes;
 					// distance 10 puts it 10 units from the target.
-					Vector3 position = quaternion * new Vector3(0f, 0.5f, -distance) + target.position;
-					transform.localRotation = quaternion;
+					Vector3 position = rotation * new Vector3(0f, 0.5f, -distance) + target.position;
+					transform.localRotation = rotation;
 					transform.position = position;
 				}
-				num++;
+				i++;
 			}
 		}
 	}

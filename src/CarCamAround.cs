@@ -23,13 +23,12 @@ public class CarCamAround : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if (!(bool)target)
+		if (!target)
 		{
 			return;
 		}
-		Vector3 a;
-		a = (target.position - lastPos) / Time.deltaTime;
-		a.y = 0f;
+		Vector3 velocity = (target.position - lastPos) / Time.deltaTime;
+		velocity.y = 0f;
 		lastPos = target.position;
 		rot += Time.deltaTime;
 		// The heading starts at -45 and drops 30 degrees per second, so the camera keeps circling.
