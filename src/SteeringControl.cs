@@ -37,13 +37,13 @@ public class SteeringControl : MonoBehaviour
 		// below wins.
 		if (width > 480 || height > 320)
 		{
-			rect = new Rect(20f, (float)(Screen.height - 300), 280f, 280f);
-			touchrect = new Rect(10f, (float)(Screen.height - 315), 300f, 300f);
+			rect = new Rect(20f, Screen.height - 300, 280f, 280f);
+			touchrect = new Rect(10f, Screen.height - 315, 300f, 300f);
 		}
 		if (width < 481 || height < 321)
 		{
-			rect = new Rect(20f, (float)(Screen.height - 165), 160f, 160f);
-			touchrect = new Rect(15f, (float)(Screen.height - 175), 175f, 175f);
+			rect = new Rect(20f, Screen.height - 165, 160f, 160f);
+			touchrect = new Rect(15f, Screen.height - 175, 175f, 175f);
 		}
 	}
 	public virtual void Update()
@@ -58,15 +58,10 @@ public class SteeringControl : MonoBehaviour
 		int touchCount = Input.touchCount;
 		for (int i = 0; i < touchCount; i++)
 		{
-			Touch touch;
-			touch = Input.GetTouch(i);
-			float num = touch.position.x;
-			float num2 = Screen.height;
-			Vector2 touchPos;
-			Vector2 position = touch.position;
+			Touch touch = Input.GetTouch(i);
 			// Touch y counts from the bottom, but GUI y grows downward, so it is flipped to match
 			// rect and touchrect.
-			touchPos = new Vector2(num, num2 - position.y);
+			Vector2 touchPos = new Vector2(touch.position.x, Screen.height - touch.position.y);
 			if (touch.phase == TouchPhase.Began && touchrect.Contains(touchPos))
 			{
 				TouchControl.controle_active = true;
@@ -76,7 +71,7 @@ public class SteeringControl : MonoBehaviour
 				Vector2 vector = tpos1 - pivotpoint;
 				// 57.29578 converts radians to degrees, and negative angles are shifted into
 				// 0..360.
-				angletpos1 = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
+				angletpos1 = Mathf.Atan2(vector.y, vector.x) * Mathf.Rad2Deg;
 				if (!(angletpos1 >= 0f))
 				{
 					angletpos1 = 360f + angletpos1;
@@ -88,7 +83,7 @@ public class SteeringControl : MonoBehaviour
 				TouchControl.controle_active = true;
 				tpos2 = touchPos;
 				Vector2 vector2 = tpos2 - pivotpoint;
-				angletpos2 = Mathf.Atan2(vector2.y, vector2.x) * 57.29578f;
+				angletpos2 = Mathf.Atan2(vector2.y, vector2.x) * Mathf.Rad2Deg;
 				if (!(angletpos2 >= 0f))
 				{
 					angletpos2 = 360f + angletpos2;

@@ -33,8 +33,8 @@ public class JobTests
 	// A finger 100 pixels from the wheel's centre, at an angle in GUI coordinates (y down).
 	private static Touch OnWheel(SteeringControl wheel, TouchPhase phase, float degrees)
 	{
-		float x = wheel.rect.x + wheel.rect.width / 2f + 100f * (float)System.Math.Cos(degrees / 57.29578f);
-		float y = wheel.rect.y + wheel.rect.height / 2f + 100f * (float)System.Math.Sin(degrees / 57.29578f);
+		float x = wheel.rect.x + wheel.rect.width / 2f + 100f * (float)System.Math.Cos(degrees / Mathf.Rad2Deg);
+		float y = wheel.rect.y + wheel.rect.height / 2f + 100f * (float)System.Math.Sin(degrees / Mathf.Rad2Deg);
 		return Finger(0, phase, x, Screen.height - y);
 	}
 

@@ -142,6 +142,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Rad2Deg = 57.29578f;
+
 		public static float Clamp(float value, float min, float max)
 		{
 			if (value < min)
