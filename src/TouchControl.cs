@@ -77,13 +77,12 @@ public class TouchControl : MonoBehaviour
 	{
 		for (int i = 0; i < Input.touchCount; i++)
 		{
-			Touch touch;
-			touch = Input.GetTouch(i);
+			Touch touch = Input.GetTouch(i);
 			if (touch.phase == TouchPhase.Ended && gear.GetScreenRect().Contains(touch.position))
 			{
 				// The gear state is the texture name itself. Matching forward switches to reverse,
 				// and the toggle fires only when a touch ends.
-				if (((UnityEngine.Object)gear.guiTexture.texture).name.Equals(((UnityEngine.Object)forward).name))
+				if (gear.guiTexture.texture.name.Equals(forward.name))
 				{
 					gear.guiTexture.texture = reverse;
 				}
@@ -98,7 +97,7 @@ public class TouchControl : MonoBehaviour
 				{
 					controle_active = true;
 					Acc.guiTexture.texture = Acc1;
-					if (((UnityEngine.Object)gear.guiTexture.texture).name.Equals(((UnityEngine.Object)forward).name))
+					if (gear.guiTexture.texture.name.Equals(forward.name))
 					{
 						// moveCar is 1 for forward, -1 for reverse and 0 for stopped.
 						moveCar = 1;
