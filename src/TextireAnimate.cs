@@ -21,9 +21,9 @@ public class TextireAnimate : MonoBehaviour
 			return;
 		}
 		// With a 0.33 interval, time 1.0 gives frame 3, and the modulo loops the sequence.
-		int num = (int)(Time.time / changeInterval);
-		num = num % textures.Length;
-		renderer.material.mainTexture = textures[num];
+		int frame = (int)(Time.time / changeInterval);
+		frame = frame % textures.Length;
+		renderer.material.mainTexture = textures[frame];
 	}
 
 }

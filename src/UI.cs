@@ -19,24 +19,22 @@ public static class GUIRelative
 	/// </summary>
 	public static float xPercentFrom(MUIxAnchor anchor, float width, float percentOffset) 
 	{
-		float num;
-		num = width * percentOffset;
+		float offset = width * percentOffset;
 		if (anchor == MUIxAnchor.Right)
 		{
-			num = -num;
+			offset = -offset;
 		}
-		return num;
+		return offset;
 	}
 
 	public static float yPercentFrom(MUIyAnchor anchor, float height, float percentOffset) 
 	{
-		float num;
-		num = height * percentOffset;
+		float offset = height * percentOffset;
 		if (anchor == MUIyAnchor.Bottom)
 		{
-			num = -num;
+			offset = -offset;
 		}
-		return num;
+		return offset;
 	}
 }
 
@@ -78,13 +76,9 @@ public class UI : MonoBehaviour
 	public virtual void Update()
 	{
 
-		float num;
 		// Position is recomputed every frame so it tracks the current screen size.
-		num = GUIRelative.xPercentFrom(anchorx, Screen.width, xpercentage);
-		Rect pixelInset;
-		pixelInset = texture.pixelInset;
-
-		pixelInset.x = num;
+		Rect pixelInset = texture.pixelInset;
+		pixelInset.x = GUIRelative.xPercentFrom(anchorx, Screen.width, xpercentage);
 		texture.pixelInset = pixelInset;
 		pixelInset =  texture.pixelInset;
 		pixelInset.y = GUIRelative.yPercentFrom(anchory, Screen.height, ypercentage);
