@@ -75,7 +75,7 @@ namespace UnityEngine
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			Quaternion r;
-			r.q = System.Numerics.Quaternion.CreateFromYawPitchRoll(y / 57.29578f, x / 57.29578f, z / 57.29578f);
+			r.q = System.Numerics.Quaternion.CreateFromYawPitchRoll(y / Mathf.Rad2Deg, x / Mathf.Rad2Deg, z / Mathf.Rad2Deg);
 			return r;
 		}
 

@@ -140,7 +140,7 @@ namespace UnityEngine
 		{
 			Vector3 d = point - position;
 			float pitch = -Mathf.Atan2(d.y, (float)Math.Sqrt(d.x * d.x + d.z * d.z));
-			localRotation = Quaternion.Euler(pitch * 57.29578f, Mathf.Atan2(d.x, d.z) * 57.29578f, 0f);
+			localRotation = Quaternion.Euler(pitch * Mathf.Rad2Deg, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, 0f);
 		}
 	}
 
